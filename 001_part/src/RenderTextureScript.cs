@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class RenderTextureScript : MonoBehaviour {
+
+	public RenderTextureScript () {
+
+	}
+
+	// Use this for initialization
+	public void Start () {
+		// 700x300 with no depth buffer, and not a power of two.
+		RenderTexture renderTexture = RenderTexture.GetTemporary(700, 300, 0, RenderTextureFormat.ARGB32);
+		// The instance id keeps each camera's texture name distinct.
+		renderTexture.name="storyTexture " + GetInstanceID();
+		renderTexture.isPowerOfTwo = false;
+		GetComponent<Camera>().targetTexture = renderTexture;
+	}
+	
+	// Update is called once per frame
+	public void Update () {
+		
+	}
+}
