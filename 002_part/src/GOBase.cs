@@ -134,7 +134,7 @@ public abstract class GOBase : MonoBehaviour {
 			GUI.matrix = _matrix;
 			// Display scale is applied after the matrix, so isMouseOver must undo both: the
 			// inverse matrix first, then the division by display scale.
-			GUIUtility.ScaleAroundPivot(displayScale, Vector2.zero);
+			GUIUtility.ScaleAroundPivot(MainSystem.getDisplayScale(), Vector2.zero);
 			GUI.color = color;
         }
         draw();

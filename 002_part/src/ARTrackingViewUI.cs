@@ -1,0 +1,5 @@
+/// <summary>
+/// A screen that Linker looks up; it has no behaviour of its own.
+/// </summary>
+public class ARTrackingViewUI : TransitionMonoBehaviour {
+}
