@@ -80,12 +80,12 @@ public static class Host {
 		Input.mouseReleased = true;
 		Player.Frame();
 		Input.mouseReleased = false;
-		Frames(3);
+		Frames(8);
 	}
 
 	private static void RunScreens(int startView, string[] taps) {
 		AppController app = Screens(startView);
-		Frames(5);
+		Frames(10);
 		PrintScreens(app, "start");
 		foreach (string tap in taps) {
 			string[] xy = tap.Split(',');

@@ -40,6 +40,7 @@ namespace UnityEngine {
 		}
 	}
 
+	// Host: the screen's size, a 768x1366 one until it is set.
 	public static class Screen {
 		public static int width = 768;
 		public static int height = 1366;
@@ -122,9 +123,9 @@ namespace UnityEngine {
 		}
 	}
 
-	// Host: the player loop, one call a frame, over every GameObject made so far.
+	// Host: the player loop, one call a frame of 1/30 s, over every GameObject made so far.
 	public static class Player {
-		public const float step = 0.1f;
+		public const float step = 1f / 30;
 
 		public static void Frame() {
 			List<MonoBehaviour> behaviours = Behaviours();
@@ -170,6 +171,8 @@ namespace UnityEngine {
 			Input.mousePosition = Vector3.zero;
 			Input.mouseHeld = Input.mouseReleased = false;
 			Input.touches = new Touch[0];
+			Screen.width = 768;
+			Screen.height = 1366;
 			Time.time = Time.timeSinceLevelLoad = 0;
 			Application.loadingLevel = null;
 		}
