@@ -30,7 +30,6 @@ public abstract class GOBase : MonoBehaviour {
 	private Vector3 _mousePosition = Vector3.zero;
     private Vector3 _downPosition = Vector3.zero;
     protected Status _status = Status.OUT;
-    private Vector2 displayScale;
     public bool visible = true;
 
     private bool _moved;
@@ -50,7 +49,6 @@ public abstract class GOBase : MonoBehaviour {
 
 	public void Start() {
         start();
-		displayScale = MainSystem.getDisplayScale();
 	}
 
     public virtual Sprite getBackground() {
