@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -136,6 +137,7 @@ public class ArTests {
 		Host.Frames(1);
 		CommonVideoTexture story = GameObject.Find("story video").GetComponent<CommonVideoTexture>();
 		story.startPlayback(video, 7);
+		story.startPlayback(video, 7);
 		Assert.Equal("stopped ", Host.Video());
 		Host.Frames(1);
 		Stopwatch wait = Stopwatch.StartNew();
@@ -146,6 +148,28 @@ public class ArTests {
 		story.stopPlayback();
 		Assert.Equal("stopped " + video, Host.Video());
 		story.startPlayback(video, 7);
+		Assert.Equal("playing " + video, Host.Video());
+	}
+
+	[Fact]
+	public void Story_video_waits_for_an_open_in_progress_before_opening_a_new_url() {
+		string slow = Path.Combine(folder, "slow.mp4"), video = Video();
+		Process.Start("mkfifo", slow).WaitForExit();
+		Host.Ar(Marker("lufen"), "not opened");
+		Host.Frames(1);
+		CommonVideoTexture story = GameObject.Find("story video").GetComponent<CommonVideoTexture>();
+		FieldInfo streamThread = typeof(CommonVideoTexture).GetField("streamThread", BindingFlags.NonPublic | BindingFlags.Instance);
+		story.startPlayback(slow, 7);
+		Host.Frames(1);
+		Thread first = (Thread) streamThread.GetValue(story);
+		story.startPlayback(video, 7);
+		// The slow stream opens only once something writes to it.
+		Thread writer = new Thread(() => { Thread.Sleep(300); File.OpenWrite(slow).Dispose(); });
+		writer.Start();
+		Host.Frames(1);
+		writer.Join();
+		first.Join();
+		((Thread) streamThread.GetValue(story)).Join();
 		Assert.Equal("playing " + video, Host.Video());
 	}
 

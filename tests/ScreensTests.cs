@@ -47,6 +47,7 @@ public class ScreensTests {
 	public void Wheel_centre_saves_the_dinosaur_shows_it_loading_and_asks_for_its_level() {
 		AppController app = Scene.Screens(5);
 		Host.Tap(450, 247);
+		Assert.Equal(new Rect(384 - 168 / 2f, 540 - 142 / 2f, 168, 142), GUI.drawn.Last(d => d.Key == "locked3").Value);
 		Host.Tap(384, 540);
 		Animal para = DataManager.GetInstance().getAnimals()[2];
 		Assert.Equal(para.name, PlayerPrefs.GetString("name"));
@@ -112,6 +113,8 @@ public class ScreensTests {
 		PlayerPrefs.SetString("NARRATION", "p");
 		Host.Frames(10);
 		Scene.Drawn("\"Dino Hunt\"");
+		Scene.Drawn("unlocked1");
+		Scene.Drawn("locked2");
 		Assert.Equal("p", DataManager.GetInstance().getNarration());
 		Assert.Equal(new[] { false, true }, DataManager.GetInstance().getAnimals().Take(2).Select(a => a.locked));
 	}

@@ -61,7 +61,7 @@ public class CommonVideoTexture : MonoBehaviour {
 	void LateUpdate() {
 		if (changeUrl) {
 			changeUrl = false;
-			if (isPlaying) {
+			if (streamThread != null) {
 				if (streamThread.IsAlive) {
 					streamThread.Join();
 				}

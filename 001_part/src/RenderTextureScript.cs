@@ -20,4 +20,9 @@ public class RenderTextureScript : MonoBehaviour {
 	public void Update () {
 		
 	}
+
+	// Gives the temporary texture back when the camera goes, e.g. at the next scene load.
+	public void OnDestroy () {
+		RenderTexture.ReleaseTemporary(GetComponent<Camera>().targetTexture);
+	}
 }

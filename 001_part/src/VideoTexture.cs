@@ -101,7 +101,7 @@ public class VideoTexture : MonoBehaviour {
 
 	/// <summary>
 	/// isPlaying is unchanged across an app pause, so resuming restarts only a video that was
-	/// playing.
+	/// playing and not paused by the user.
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus){
 		if(pauseStatus){
@@ -109,7 +109,7 @@ public class VideoTexture : MonoBehaviour {
 				videoplugin_stop ();
 			}
 		}else{
-			if(isPlaying){
+			if(isPlaying && !userPaused){
 				videoplugin_start();
 			}
 		}

@@ -131,7 +131,7 @@ public abstract class GOBase : MonoBehaviour {
 			_matrix = Matrix4x4.TRS(_position, Quaternion.Euler(0.0f, 0.0f, rotation), _scale);
 			GUI.matrix = _matrix;
 			// Display scale is applied after the matrix, so isMouseOver must undo both: the
-			// inverse matrix first, then the division by display scale.
+			// division by display scale first, then the inverse matrix.
 			GUIUtility.ScaleAroundPivot(MainSystem.getDisplayScale(), Vector2.zero);
 			GUI.color = color;
         }
@@ -202,9 +202,9 @@ public abstract class GOBase : MonoBehaviour {
 		_mousePosition.z = 0;
 		
 		if (mode != ScaleMode.ABSOLUTE) {
-			_mousePosition = _matrix.inverse.MultiplyPoint(_mousePosition);
 			_mousePosition.x /= MainSystem.getDisplayScaleX();
             _mousePosition.y /= MainSystem.getDisplayScaleY();
+			_mousePosition = _matrix.inverse.MultiplyPoint(_mousePosition);
 		} 
 		
 
@@ -222,10 +222,11 @@ public abstract class GOBase : MonoBehaviour {
 		_mousePosition.y = Screen.height - Input.mousePosition.y;
 		_mousePosition.z = 0;
 		
-		_mousePosition = _matrix.inverse.MultiplyPoint(_mousePosition);
-
+		if (mode != ScaleMode.ABSOLUTE) {
 			_mousePosition.x /= MainSystem.getDisplayScaleX();
             _mousePosition.y /= MainSystem.getDisplayScaleY();
+			_mousePosition = _matrix.inverse.MultiplyPoint(_mousePosition);
+		}
 		
 		return _sprite.getDstRect().Contains(_mousePosition);
 		

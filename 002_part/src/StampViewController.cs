@@ -304,7 +304,7 @@ public class StampViewController :  TransitionMonoBehaviour {
                 continue;
             }
             if ( close.locked ) {
-                unlockedSprites[i - 1].draw();
+                dinoSprites[i - 1].draw();
                 // A -1 value is replaced by the first drawn dinosaur and saved, so a target always
                 // exists below.
                 if (selected == -1) {
@@ -411,7 +411,7 @@ public class StampViewController :  TransitionMonoBehaviour {
             if (cur != null && !cur.locked) {
                 targetSprites[selected].draw();
             } else {
-                targetSprites[selected].draw();
+                lockedSprites[selected].draw();
             }
         }
     }

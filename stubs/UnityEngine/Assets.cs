@@ -59,6 +59,10 @@ namespace UnityEngine {
 			texture.height = height;
 			return texture;
 		}
+
+		// Nothing to free in the stand-in.
+		public static void ReleaseTemporary(RenderTexture temp) {
+		}
 	}
 
 	public class Camera : Behaviour {
