@@ -35,13 +35,11 @@ public abstract class GOBase : MonoBehaviour {
     private bool _moved;
     private bool _isDown;
 
-    //DUE-7 - moved from KeyEventkit
     private Sprite lastMouseDownSprite;
     private float lastClickTime;
     private float mouseDownTime; // in second precision
     private float mouseDownX;
     private float mouseDownY;
-    // end DUE-7
 	
 	public void Awake() {
         awake();
@@ -190,7 +188,6 @@ public abstract class GOBase : MonoBehaviour {
 		return _animations.Count > 0;
 	}
 
-    // DUE-7: moved from KeyEventkit
 	public bool isMouseOver(Sprite sprite) {
 		if (sprite == null) {
 			return false;
@@ -212,7 +209,6 @@ public abstract class GOBase : MonoBehaviour {
 		return sprite.getDstRect().Contains(_mousePosition);
 		
 	}
-    // DUE-7 moved from KeyEventkit
 	public bool isMouseOver() {
 		if (_sprite == null) {
 			return false;
@@ -290,7 +286,5 @@ public abstract class GOBase : MonoBehaviour {
     public bool isMouseClick() {
         return Input.GetMouseButtonUp(0) && isMouseOver();
     }
-
-    // END DUE-7
 
 }

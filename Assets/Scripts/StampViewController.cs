@@ -205,7 +205,6 @@ public class StampViewController :  TransitionMonoBehaviour {
         hs [5] = 205;
         hs [6] = 286;
 
-        // DUE-7
         center = new Texture2D[7];
         center [0] = center1;
         center [1] = center2;
