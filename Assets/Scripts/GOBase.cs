@@ -239,15 +239,15 @@ public abstract class GOBase : MonoBehaviour {
     // recommend to use this one
     // sprite the mouse over upon the mouse event AND sprite passed in should equal
     // instead of just SpriteUnderMouseDown
-    public bool isMouseClick(Sprite k) {
+    public bool isMouseClick(Sprite sprite) {
 
         // A press only records which sprite was pressed and when; the click is reported on
         // release.
-        bool mouseDown = isMouseDown(k);
+        bool mouseDown = isMouseDown(sprite);
 
         // record mouse down event
         if(mouseDown) {
-            lastMouseDownSprite = k;
+            lastMouseDownSprite = sprite;
             mouseDownTime = Time.timeSinceLevelLoad;
             mouseDownX = _mousePosition.x;
             mouseDownY = _mousePosition.y;
@@ -255,22 +255,21 @@ public abstract class GOBase : MonoBehaviour {
         }
 
         bool mouseUp = Input.GetMouseButtonUp(0);
-        bool mouseOver = isMouseOver(k);
+        bool mouseOver = isMouseOver(sprite);
 
-        bool fired = lastMouseDownSprite == k && mouseUp && mouseOver;
-        // Despite its name, timeout is true when the press lasted under 0.5 seconds.
-        bool timeout = (Time.timeSinceLevelLoad - mouseDownTime) < 0.5; // tap must be less than 0.5 second
+        bool fired = lastMouseDownSprite == sprite && mouseUp && mouseOver;
+        bool quickTap = (Time.timeSinceLevelLoad - mouseDownTime) < 0.5; // tap must be less than 0.5 second
 
         // Hovering this sprite while another was pressed clears the press, so dragging from one
         // sprite to another never counts as a click.
-        if(mouseOver && lastMouseDownSprite != k) {
+        if(mouseOver && lastMouseDownSprite != sprite) {
             lastMouseDownSprite = null;
             mouseDownTime = 0;
             return false;
         }
 
         // Clicks within 0.2 seconds of the last one are dropped, so one tap can't fire twice.
-        if(fired && Time.timeSinceLevelLoad - lastClickTime > 0.2 && timeout) {
+        if(fired && Time.timeSinceLevelLoad - lastClickTime > 0.2 && quickTap) {
             lastClickTime = Time.timeSinceLevelLoad;
             lastMouseDownSprite = null;
             mouseDownX = 0;

@@ -41,7 +41,7 @@ public class SettingViewController : TransitionMonoBehaviour
 	private bool isFirst = true;
 	private bool init;
 
-	private Rect reuseRect;
+	private Rect topRect;
 
 	public void Start(){
 		string lang = DataManager.GetInstance().getLang();
@@ -58,7 +58,7 @@ public class SettingViewController : TransitionMonoBehaviour
 	public override void SetUp(){
 		
 		 // Same integer scaling of the 83-pixel top bar as the keypad screen.
-		 reuseRect = new Rect (0f, 0f, Screen.width, 83*Screen.height/1366);
+		 topRect = new Rect (0f, 0f, Screen.width, 83*Screen.height/1366);
 
 		_status = GOBase.Status.SHOW;
 		
@@ -132,7 +132,7 @@ public class SettingViewController : TransitionMonoBehaviour
 	}
 	
 	public override void drawNoScale(){
-		GUI.DrawTexture(reuseRect, topBar);
+		GUI.DrawTexture(topRect, topBar);
 		
 	}
 

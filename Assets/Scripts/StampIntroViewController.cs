@@ -24,8 +24,8 @@ public class StampIntroViewController : TransitionMonoBehaviour {
 	private Sprite topBarSprite;
 	private Sprite dinoAliveSprite;
 	private Sprite goButtonSprite;
-	private Sprite q1;
-	private Sprite q2;
+	private Sprite quotationMarkSprite;
+	private Sprite cquotationMarkSprite;
 
 	private Rect nameRect = new Rect(0f,220f,768f,200f);
 	private Rect dataRect = new Rect(84f,340f,600f,800f);
@@ -71,8 +71,8 @@ public class StampIntroViewController : TransitionMonoBehaviour {
 		goRect = new Rect(0f, 1260f, screenWidth, 70f);
 		
 		
-		q1 = new Sprite(quotationMark, new Vector2(69,40), new Vector2(-60,-150));
-		q2 = new Sprite(cquotationMark, new Vector2(69,40), new Vector2(-650,-700));
+		quotationMarkSprite = new Sprite(quotationMark, new Vector2(69,40), new Vector2(-60,-150));
+		cquotationMarkSprite = new Sprite(cquotationMark, new Vector2(69,40), new Vector2(-650,-700));
 		init =true;
 	}
 	

@@ -132,15 +132,15 @@ public class StampViewController :  TransitionMonoBehaviour {
 
         // Lock flags are indexed by sequence - 1, so sequences must run from 1 to the length of
         // this array or the lookup throws.
-        bool[] tempLockStatus = GetComponent<AppController>().getLockStatus();
-        if (tempLockStatus != null)
+        bool[] lockStatus = GetComponent<AppController>().getLockStatus();
+        if (lockStatus != null)
         {
             foreach (Animal animal in animals)
             {
                 // Int32.Parse throws on a non-numeric sequence; every later lookup also assumes
                 // sequences are the numbers 1 to 7.
                 int idx = Int32.Parse(animal.sequence);
-                bool status = tempLockStatus[idx - 1];
+                bool status = lockStatus[idx - 1];
                 animal.locked = status;
             }
         }
@@ -251,8 +251,8 @@ public class StampViewController :  TransitionMonoBehaviour {
         // draw can run before SetUp, so drawing is held back until every sprite exists.
         init = true;
 
-        FadeAnimation animtaion = new FadeAnimation (this, 1f, false, false, 0, 1f);
-        addGeneralAnimation (animtaion);
+        FadeAnimation fade = new FadeAnimation (this, 1f, false, false, 0, 1f);
+        addGeneralAnimation (fade);
     }
 
     public override Sprite getBackground() {
@@ -293,16 +293,16 @@ public class StampViewController :  TransitionMonoBehaviour {
             return;
         }
         GUI.Label(titleRect, dinoHuntText, titleStyle);
-        Animal close = null;
+        Animal animal = null;
         Animal cur = null;
         // Iterates by sequence, not by array order, so the wheel position follows the sequence
         // number.
         for (int i = 1; i <= animals.Length; i++) {
-            close = findAnimalById(i);
-            if (close == null) {
+            animal = findAnimalById(i);
+            if (animal == null) {
                 continue;
             }
-            if ( close.locked ) {
+            if ( animal.locked ) {
                 dinoSprites[i - 1].draw();
                 // A -1 value is replaced by the first drawn dinosaur and saved, so a target always
                 // exists below.
@@ -328,8 +328,8 @@ public class StampViewController :  TransitionMonoBehaviour {
 
             // cur ends as the animal whose sequence matches the selection; it stays null if none
             // matches.
-            if (Int32.Parse(close.sequence) == selected + 1) {
-                cur = close;
+            if (Int32.Parse(animal.sequence) == selected + 1) {
+                cur = animal;
             }
         }
         // Stops when no dinosaur was drawn, since targetSprites[-1] would throw.
@@ -337,22 +337,22 @@ public class StampViewController :  TransitionMonoBehaviour {
             return;//no click
         }
         if (isMouseClick(targetSprites[selected])) {
-            // Finds the selected animal again by sequence, since close holds the last animal of
+            // Finds the selected animal again by sequence, since animal holds the last one of
             // the loop above.
             for (int i = 0; i < animals.Length; i++) {
                 if (Int32.Parse(animals[i].sequence) == selected + 1) {
-                    close = animals[i];
+                    animal = animals[i];
                 }
             }
 			
-		PlayerPrefs.SetString("name", close.name);
-		PlayerPrefs.SetString("description", close.description);
-            PlayerPrefs.SetString("height", close.height);
-            PlayerPrefs.SetString("weight", close.weight);
-            PlayerPrefs.SetString("length", close.length);
-            PlayerPrefs.SetString("period", close.period);
-            PlayerPrefs.SetString("displayId", close.sequence);
-            PlayerPrefs.SetString("habitat", close.habitat);
+		PlayerPrefs.SetString("name", animal.name);
+		PlayerPrefs.SetString("description", animal.description);
+            PlayerPrefs.SetString("height", animal.height);
+            PlayerPrefs.SetString("weight", animal.weight);
+            PlayerPrefs.SetString("length", animal.length);
+            PlayerPrefs.SetString("period", animal.period);
+            PlayerPrefs.SetString("displayId", animal.sequence);
+            PlayerPrefs.SetString("habitat", animal.habitat);
             // The scene opened below reads these keys; Save writes them to disk before the level
             // changes.
             PlayerPrefs.SetString("lang", DataManager.GetInstance().getNarration());
@@ -361,7 +361,7 @@ public class StampViewController :  TransitionMonoBehaviour {
             PlayerPrefs.Save();
 
             TearDown();
-            int id = Int32.Parse(close.sequence);
+            int id = Int32.Parse(animal.sequence);
             // The loading view is set up and given the centre image before the level starts
             // loading, so it covers the switch.
             GetComponent<LoadingViewController>().enabled = true;
