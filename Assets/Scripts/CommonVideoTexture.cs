@@ -67,7 +67,7 @@ public class CommonVideoTexture : MonoBehaviour {
 				}
 				videoplugin_stop();
 			}
-			streamThread = new System.Threading.Thread(StartStream);
+			streamThread = new Thread(StartStream);
 			streamThread.Start();
 		}
 	}

@@ -110,8 +110,8 @@ public abstract class GOBase : MonoBehaviour {
 			_position.y = 0;
 			
 			// Example: a 1536-wide screen with display scale 1 gives 1536 / 768 = 2.
-			scale.x = Screen.width * 1.0f / (768f * MainSystem.getDisplayScale().x);
-			scale.y = 1.0f * Screen.height / (1366 * MainSystem.getDisplayScale().y);
+			scale.x = Screen.width / (768f * MainSystem.getDisplayScale().x);
+			scale.y = Screen.height / (1366 * MainSystem.getDisplayScale().y);
 			uniformScale = scale.x > scale.y ? scale.x : scale.y;
 		} else if (mode == ScaleMode.ABSOLUTE) {
 			_position.x = 0;

@@ -212,7 +212,7 @@ public class SettingViewController : TransitionMonoBehaviour
 			animals = dataManager.getAnimals();
 			foreach(Animal a in animals){
 				int num = int.Parse(a.sequence)-1;
-				a.locked = oldLocks[num] == 1? true : false;
+				a.locked = oldLocks[num] == 1;
 			}
 
 			GetComponent<AppController>().ActivateView(3);

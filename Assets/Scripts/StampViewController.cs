@@ -140,8 +140,7 @@ public class StampViewController :  TransitionMonoBehaviour {
                 // Int32.Parse throws on a non-numeric sequence; every later lookup also assumes
                 // sequences are the numbers 1 to 7.
                 int idx = Int32.Parse(animal.sequence);
-                bool status = lockStatus[idx - 1];
-                animal.locked = status;
+                animal.locked = lockStatus[idx - 1];
             }
         }
 
@@ -370,7 +369,7 @@ public class StampViewController :  TransitionMonoBehaviour {
             enabled = false;
             // isLoading guards against starting a second load for the same tap.
             if (!isLoading) {
-                System.GC.Collect();
+                GC.Collect();
                 Resources.UnloadUnusedAssets();
                 // Sequence numbers 1 to 7 map to one scene each; any other value loads nothing.
                 switch (id) {

@@ -67,8 +67,7 @@ public class VideoTexture : MonoBehaviour {
 
 		// Playback follows the renderer's enabled flag, which the tracking script switches with
 		// the target.
-		bool enable = gameObject.renderer.enabled;
-		if (enable) {
+		if (gameObject.renderer.enabled) {
 			// keep playing if it's not paused
 			if(!isPlaying && !userPaused) {
 				videoplugin_start ();
